@@ -57,6 +57,7 @@ public class Bird : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
+        KeyBoard();
         if(!flyAway)
         {
            

@@ -39,7 +39,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             now += deltaTime;
-            foreach (var g in scene.ToArray())
+            foreach (var g in scene.Where(g => g.transform.parent is null).ToArray())
                 Refresh(g);
             foreach (var b in Behaviours())
                 if (!b.started)

@@ -20,4 +20,10 @@ public class CameraController : MonoBehaviour
     void Update()
     {
     }
+
+    // Frees the webcam when this object or its scene goes away.
+    void OnDestroy()
+    {
+        webCameTexture.Stop();
+    }
 }

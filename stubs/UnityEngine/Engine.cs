@@ -105,6 +105,9 @@ namespace UnityEngine
 
         static void Remove(Object o)
         {
+            foreach (var b in (o as GameObject)?.Tree().SelectMany(x => x.GetComponents<MonoBehaviour>()) ?? new[] { o as MonoBehaviour })
+                if (b && b.started)
+                    Send(b, "OnDestroy");
             o.destroyed = true;
             if (o is Component c)
                 c.gameObject.components.Remove(c);

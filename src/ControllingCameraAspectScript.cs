@@ -15,7 +15,7 @@ public class ControllingCameraAspectScript : MonoBehaviour
         float aspect = 1.7791667f;
 
         // 使っている環境のaspect比
-        float baseAspect = (float)Screen.width / (float)Screen.height;
+        float baseAspect = (float)Screen.width / Screen.height;
 
         // 差分
         float gainAspect = baseAspect / aspect;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/JOBS.md, through the example's scene and commands, then the rules they rest on.
+// One test for each thing the game does, through the example's scene and commands, then the rules they rest on.
 public class GameTests
 {
     readonly StringWriter output = new StringWriter();
@@ -35,7 +35,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_StartScreenUntilPlay()
+    public void StartScreenUntilPlay()
     {
         Begin(play: false);
         Assert.True(game.Start_UI.activeSelf);
@@ -48,7 +48,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_MusicHalfASecondAfterLoading()
+    public void MusicHalfASecondAfterLoading()
     {
         Begin(play: false);
         Run("wait 0.46");
@@ -59,7 +59,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_AWaveSpawnsOneFlyingDuck()
+    public void AWaveSpawnsOneFlyingDuck()
     {
         Begin();
         var duck = game.CurrentBird;
@@ -72,7 +72,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_TwoDuckWavesWaitForBoth()
+    public void TwoDuckWavesWaitForBoth()
     {
         Begin(11);
         var (one, two) = (game.CurrentBird, game.CurrentBird_2);
@@ -91,7 +91,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_DuckFlightTurnsWhenMovingLeft()
+    public void DuckFlightTurnsWhenMovingLeft()
     {
         Begin(4);
         var bird = game.CurrentBird.GetComponent<Bird>();
@@ -109,7 +109,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_FlyAwayLaughsOnceAWave()
+    public void FlyAwayLaughsOnceAWave()
     {
         Begin();
         var duck = game.CurrentBird;
@@ -126,7 +126,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_ShotsSpendBulletsUntilNoneAreLeft()
+    public void ShotsSpendBulletsUntilNoneAreLeft()
     {
         Begin();
         Run("click -10 4");
@@ -140,7 +140,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_AHitDuckFallsAndTheNextWaveStarts()
+    public void AHitDuckFallsAndTheNextWaveStarts()
     {
         Begin();
         var duck = game.CurrentBird;
@@ -166,7 +166,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_LastBulletMissedSendsTheDuckAway()
+    public void LastBulletMissedSendsTheDuckAway()
     {
         Begin();
         var bird = game.CurrentBird.GetComponent<Bird>();
@@ -179,7 +179,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_TheDogFetchesWhatLands()
+    public void TheDogFetchesWhatLands()
     {
         Begin();
         var duck = game.CurrentBird;
@@ -195,7 +195,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_GameOverAfterTenWaves()
+    public void GameOverAfterTenWaves()
     {
         Begin();
         for (int wave = 0; wave < 10; wave++)
@@ -212,7 +212,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_SoundKeysPlayTheFirstFiveSources()
+    public void SoundKeysPlayTheFirstFiveSources()
     {
         Begin(play: false);
         for (int k = 1; k <= 5; k++)
@@ -223,7 +223,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_WebcamBackgroundPlays()
+    public void WebcamBackgroundPlays()
     {
         Begin(play: false);
         var texture = Object.FindObjectOfType<CameraController>().GetComponent<Renderer>().material.mainTexture;
@@ -231,7 +231,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_CameraFitsThePicture()
+    public void CameraFitsThePicture()
     {
         Assert.Equal(new[] { 0f, 0.125f, 1f, 0.749f }, Fit(1024, 768));
         Assert.Equal(new[] { 0.125f, 0f, 0.751f, 1f }, Fit(2560, 1080));
@@ -247,7 +247,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_DebugKeysOnADuck()
+    public void DebugKeysOnADuck()
     {
         Begin();
         var duck = game.CurrentBird;
@@ -260,7 +260,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_PublicCalls()
+    public void PublicCalls()
     {
         Begin();
         var duck = game.CurrentBird;

@@ -73,8 +73,10 @@ namespace UnityEngine
             Input.mouseDown = false;
         }
 
-        static MonoBehaviour[] Behaviours() =>
-            scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray();
+        static MonoBehaviour[] Behaviours() => Active<MonoBehaviour>();
+
+        // The components of type T on every object active in the scene.
+        internal static T[] Active<T>() => scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         // OnEnable for each behaviour under g that has just become active in the scene.
         internal static void Refresh(GameObject g)

@@ -19,8 +19,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.destroying.Add(obj);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
 
         // Copies the hierarchy with its components and their public fields; references inside it point at the copy.
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -57,8 +57,7 @@ namespace UnityEngine
     {
         static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        static Collider[] Colliders() =>
-            Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToArray();
+        static Collider[] Colliders() => Engine.Active<Collider>();
 
         // The nearest collider on the ray, entered through the slabs of its box.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
